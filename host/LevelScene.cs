@@ -8,7 +8,7 @@ public static partial class Scenes
 {
 	static readonly string[] colourNames = { "Blue", "Green", "Orange", "Purple", "Red", "Yellow" };
 
-	static void Level()
+	public static void Level()
 	{
 		Kit.AudioManager();
 		GameDirector director = Kit.Director();

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	static void MainMenu()
+	public static void MainMenu()
 	{
 		scrolled.Clear();
 		Kit.AudioManager();

@@ -23,14 +23,14 @@ public static partial class Scenes
 				Engine.RegisterScene(world + "-" + level, Level);
 	}
 
-	static void Splash()
+	public static void Splash()
 	{
 		Transform root = Kit.Root("UI Root");
 		Kit.Add<SplashScreenController>(Kit.Sprite("SplashScreen", root, 0, 0, "Splash").gameObject);
 	}
 
 	// Loaded on top of the scene it leaves: the loading picture while the next scene comes.
-	static void LoadScene()
+	public static void LoadScene()
 	{
 		Kit.Add<LoadMenuController>(Kit.Obj("LoadMenuController", null, 0, 0));
 		GameObject root = Kit.Obj("UI Root (Loading)", null, 10000, 10000);

@@ -57,6 +57,7 @@ public class DebugManager : MonoBehaviour
 	// Use this for initialization
 	public virtual void Start ()
 	{
+		Init();
 		gameManager = GameManager.GetInstance();
 		gameDirector = (GameDirector) GameObject.Find("GameDirector").GetComponent(typeof(GameDirector));
 	}
