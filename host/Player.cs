@@ -69,7 +69,8 @@ public static class Player
 		Touches(Finger(0, x, y, TouchPhase.Ended, 2, Vector2.zero));
 	}
 
-	// Down at the first point, ten frames of moving to the second, up there.
+	// Down at the first point, ten frames of moving to the second; the finger lifts as it goes
+	// on, one step further, so a swipe keeps its speed.
 	public static void Drag(float x1, float y1, float x2, float y2)
 	{
 		const int steps = 10;
@@ -77,7 +78,7 @@ public static class Player
 		Vector2 step = new Vector2((x2 - x1) / steps, (y2 - y1) / steps);
 		for (int i = 1; i <= steps; i++)
 			Touches(Finger(0, x1 + step.x * i, y1 + step.y * i, TouchPhase.Moved, 1, step));
-		Touches(Finger(0, x2, y2, TouchPhase.Ended, 1, Vector2.zero));
+		Touches(Finger(0, x2 + step.x, y2 + step.y, TouchPhase.Ended, 1, step));
 	}
 
 	// Two fingers either side of the centre move apart (spread, +) or together (pinch, -).

@@ -76,6 +76,21 @@ public abstract class GameTest : IDisposable
 		Player.Wait(3.5f);
 	}
 
+	// Runs frames until the condition holds, for at most that many seconds.
+	protected static void WaitFor(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds * 30 && !condition(); i++) Engine.Frame();
+		Assert.True(condition(), "still waiting after " + seconds + " s");
+	}
+
+	protected static int Count(string name)
+	{
+		int count = 0;
+		foreach (GameObject go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+			if (go.name == name) count++;
+		return count;
+	}
+
 	protected static Vector3 OnScreen(GameObject go) { return Camera.main.WorldToScreenPoint(go.transform.position); }
 
 	protected static void TapOn(string name)
