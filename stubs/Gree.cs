@@ -1,6 +1,6 @@
 // Stand-in for the Gree social service (sign-in and leaderboards): not rebuilt. Login signs in one
-// local user at once; scores reported while signed in are kept in memory, the best per
-// leaderboard; the dashboard prints the leaderboard asked for with the scores it holds.
+// local user at once; the scores reported while signed in are kept in memory until sign-out, the
+// best per leaderboard; the dashboard prints the leaderboard asked for with the score it holds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,8 +25,11 @@ namespace Gree
 
 		public static bool IsAuthorized() { return user != null; }
 
-		// Signs out (a new install).
-		public static void Logout() { user = null; }
+		public static void Logout()
+		{
+			user = null;
+			Score.best.Clear();
+		}
 	}
 
 	public class Score

@@ -1,5 +1,5 @@
 // Stand-in for the phone store's in-app billing plug-in: not rebuilt. It answers through its
-// events at the end of the next frame, as the store answers later: billing is supported, nothing
+// events half a second later, as the store takes a moment: billing is supported, nothing
 // is restored, and a purchase fails, for nothing is paid. Only a test's own call (AnswerForTest)
 // may have a product bought or a purchase cancelled.
 using System;
@@ -10,6 +10,8 @@ public static class IABAndroid
 {
 	public enum TestAnswer { Unpaid, Bought, Cancelled }
 
+	const float Answer = 0.5f;
+
 	static readonly Dictionary<string, TestAnswer> answers = new Dictionary<string, TestAnswer>();
 
 	public static event Action<bool> billingSupportedEvent;
@@ -19,14 +21,14 @@ public static class IABAndroid
 
 	public static void init(string publicKey)
 	{
-		Engine.Later(() => { if (billingSupportedEvent != null) billingSupportedEvent(true); });
+		Engine.Later(Answer, () => { if (billingSupportedEvent != null) billingSupportedEvent(true); });
 	}
 
 	public static void purchaseProduct(string productId)
 	{
 		TestAnswer answer;
 		answers.TryGetValue(productId, out answer);
-		Engine.Later(() =>
+		Engine.Later(Answer, () =>
 		{
 			if (answer == TestAnswer.Bought && purchaseSucceededEvent != null) purchaseSucceededEvent(productId);
 			else if (answer == TestAnswer.Cancelled && purchaseCancelledEvent != null) purchaseCancelledEvent(productId);
@@ -41,7 +43,7 @@ public static class IABAndroid
 			if (product.Value == TestAnswer.Bought)
 			{
 				string productId = product.Key;
-				Engine.Later(() => { if (purchaseSucceededEvent != null) purchaseSucceededEvent(productId); });
+				Engine.Later(Answer, () => { if (purchaseSucceededEvent != null) purchaseSucceededEvent(productId); });
 			}
 	}
 

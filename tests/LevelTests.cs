@@ -313,4 +313,80 @@ public class LevelTests : GameTest
 		Assert.False(Shown("LevelCompleted"));
 		Assert.False(PlayerPrefs.HasKey("Level_1-3_Unblocked"));
 	}
+
+	[Fact]
+	public void TheInGameLabelsCountAndThePauseButtonsPauseContinueSoundAndTheWeb()
+	{
+		PlayerPrefs.SetInt("LoggedInGree", 1);
+		StartLevel("1-2");
+		Director.AddScore(250);
+		Player.Wait(1);
+		Assert.Equal("250", Get<UILabel>("Score").text);
+		Assert.Equal("00:02", Get<UILabel>("Timer").text);
+		Assert.Equal("1-2", Get<UILabel>("LevelName").text);
+
+		Player.Click("BtnPause");
+		Assert.Equal(GameManager.GameStates.eSTATE_PAUSED, Game.gameState);
+		Assert.Equal(0, Time.timeScale);
+		Assert.False(Shown("InGameGUI"));
+		float played = Director.GetPlayingTime();
+		Player.Wait(1);
+		Assert.Equal(played, Director.GetPlayingTime());
+		Player.Click("BtnAudio");
+		Assert.Equal(0, AudioListener.volume);
+		Player.Click("BtnWeb");
+		Assert.Contains("Open URL: " + GameUtils.BUNGEE_WEBSITE, log.ToString());
+
+		Player.Click("BtnContinue");
+		Assert.Equal(GameManager.GameStates.eSTATE_PLAYING, Game.gameState);
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Shown("Timer"));
+		Player.Key(KeyCode.Escape);
+		Assert.True(Shown("Pause"));
+		Player.Key(KeyCode.Escape);
+		Player.Wait(1.2f);
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Equal(EMenuState.eSTATE_WORLD_SELECTION, Menu.currentState);
+	}
+
+	[Fact]
+	public void RestartLoadsTheLevelAgainAndNextTheFollowingOne()
+	{
+		StartLevel("1-2");
+		Director.AddScore(250);
+		Player.Click("BtnPause");
+		Player.Click("BtnRestart");
+		Assert.True(Shown("LoadingBackground"));
+		Player.Wait(1.2f);
+		Assert.Equal("1-2", Application.loadedLevelName);
+		Assert.Equal(0, Director.levelCurrentScore);
+		Assert.Equal(1, Time.timeScale);
+
+		Director.LevelCompleted();
+		Player.Click("BtnNext");
+		Player.Wait(1.2f);
+		Assert.Equal("1-3", Application.loadedLevelName);
+	}
+
+	[Theory]
+	[InlineData("1-21", false, "MainMenu", EMenuState.eSTATE_WORLD_SELECTION)]
+	[InlineData("1-21", true, "2-1", EMenuState.eSTATE_MAIN_MENU)]
+	[InlineData("3-21", true, "MainMenu", EMenuState.eSTATE_CREDITS_MENU)]
+	public void AfterLevel21TheWorldIsCompletedAndTheNextWorldFollowsThePack(string level, bool pack, string next, EMenuState menu)
+	{
+		PlayerPrefs.SetInt("LoggedInGree", 1);
+		if (pack) PlayerPrefs.SetInt("Has" + GameUtils.PRODUCT_IDENTIFIERS, 1);
+		StartLevel(level);
+		Director.LevelCompleted();
+
+		Player.Click("BtnNext");
+		Assert.False(Shown("LevelCompleted"));
+		Player.Frames(1);
+		Assert.Equal("WORLD " + level[0] + " COMPLETED", Get<UILabel>("WorldCompletedText").text);
+
+		Player.Click("BtnNextWorld");
+		Player.Wait(1.2f);
+		Assert.Equal(next, Application.loadedLevelName);
+		if (next == "MainMenu") Assert.Equal(menu, Menu.currentState);
+	}
 }

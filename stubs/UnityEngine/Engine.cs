@@ -2,7 +2,7 @@
 // The host (host/) and the tests drive it: they register scene builders, load a scene and call
 // Frame() for each frame of 1/30 s. Per frame, in creation order: Start (once, before the first
 // update), FixedUpdate and a physics step, Update, coroutines, LateUpdate, OnGUI; then the
-// objects destroyed this frame go, asked-for scenes load and late service answers arrive.
+// objects destroyed this frame go, asked-for scenes load and services' answers that are due arrive.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +19,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<KeyValuePair<string, bool>> pendingLoads = new List<KeyValuePair<string, bool>>();
-		static readonly List<KeyValuePair<int, Action>> later = new List<KeyValuePair<int, Action>>();
+		static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>>();
 		static readonly Dictionary<string, MethodInfo> lifecycle = new Dictionary<string, MethodInfo>();
 		static readonly Dictionary<string, MethodInfo> receivers = new Dictionary<string, MethodInfo>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
@@ -45,8 +45,11 @@ namespace UnityEngine
 			}
 		}
 
-		// Runs a service's answer at the end of the next frame.
-		public static void Later(Action answer) { later.Add(new KeyValuePair<int, Action>(Time.frameCount, answer)); }
+		// Runs a service's answer at the end of the first frame that many real seconds from now.
+		public static void Later(float seconds, Action answer)
+		{
+			later.Add(new KeyValuePair<float, Action>(Time.realtimeSinceStartup + seconds - 1e-4f, answer));
+		}
 
 		internal static IEnumerable<GameObject> SceneObjects() { return objects; }
 
@@ -162,8 +165,8 @@ namespace UnityEngine
 				pendingLoads.RemoveAt(0);
 				LoadNow(load.Key, load.Value);
 			}
-			foreach (KeyValuePair<int, Action> answer in later.ToArray())
-				if (answer.Key < Time.frameCount)
+			foreach (KeyValuePair<float, Action> answer in later.ToArray())
+				if (answer.Key <= Time.realtimeSinceStartup)
 				{
 					later.Remove(answer);
 					answer.Value();
