@@ -30,6 +30,12 @@ public class LevelTests : GameTest
 		Player.DoubleTap(480, 600);
 		Player.Wait(1.2f);
 		Assert.True(InSelection());
+
+		BungeeController orange = Shoot("Orange", 45);
+		Player.DoubleTap(10, 600);
+		Assert.Equal(ECameraState.eSTATE_AUTO_ZOOM, View.currentState);
+		Assert.Equal(EBungeeState.eSTATE_FLYING, orange.currentState);
+		WaitFor(InSelection, 2);
 	}
 
 	[Fact]

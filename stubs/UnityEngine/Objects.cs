@@ -30,17 +30,10 @@ namespace UnityEngine
 		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
+		// Copies a GameObject (the scripts copy prefabs) with everything below it.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
-			GameObject copy = Engine.Clone(source, position, rotation);
-			return original is Component ? copy.GetComponent(original.GetType()) : copy;
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			Transform t = original is Component ? ((Component)original).transform : ((GameObject)original).transform;
-			return Instantiate(original, t.position, t.rotation);
+			return Engine.Clone((GameObject)original, position, rotation);
 		}
 
 		// Removed at the end of the frame; a GameObject takes its children with it.
@@ -109,8 +102,6 @@ namespace UnityEngine
 			get { return activeInHierarchy; }
 			set { activeSelf = value; Engine.Refresh(this); }
 		}
-
-		public void SetActive(bool value) { active = value; }
 
 		public void SetActiveRecursively(bool state)
 		{

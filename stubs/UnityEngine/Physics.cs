@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Acceleration }
 
 	[Flags]
 	public enum RigidbodyConstraints
@@ -33,7 +33,6 @@ namespace UnityEngine
 
 		public Vector3 angularVelocity;
 		public float drag;
-		public float mass = 1f;
 		public bool useGravity = true;
 		public bool isKinematic;
 		public RigidbodyConstraints constraints;
@@ -44,17 +43,10 @@ namespace UnityEngine
 			set { mVelocity = value; sleeping = false; }
 		}
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
+		// Every body has a mass of 1, so a force is the acceleration it gives.
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			switch (mode)
-			{
-				case ForceMode.Force: acceleration += force / mass; break;
-				case ForceMode.Acceleration: acceleration += force; break;
-				case ForceMode.Impulse: mVelocity += force / mass; break;
-				case ForceMode.VelocityChange: mVelocity += force; break;
-			}
+			acceleration += force;
 			sleeping = false;
 		}
 
@@ -92,8 +84,6 @@ namespace UnityEngine
 		public bool isTrigger;
 		public PhysicMaterial material;
 
-		public Rigidbody attachedRigidbody { get { return rigidbody; } }
-
 		public Bounds bounds
 		{
 			get
@@ -121,17 +111,12 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Rigidbody rigidbody { get { return collider.rigidbody; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.rigidbody; } }
 	}
 
 	// A collider in world space: a circle when round, else a box of half sizes hx, hy (and hz deep).
@@ -248,7 +233,6 @@ namespace UnityEngine
 				found = true;
 				hitInfo.collider = c;
 				hitInfo.distance = d;
-				hitInfo.point = ray.origin + ray.direction * d;
 			}
 			return found;
 		}
@@ -342,7 +326,7 @@ namespace UnityEngine
 		static void Resolve(Rigidbody a, Rigidbody b, Vector3 normal, float depth, float share)
 		{
 			bool da = Dynamic(a), db = Dynamic(b);
-			float wa = da ? 1f / a.mass : 0, wb = db ? 1f / b.mass : 0;
+			float wa = da ? 1f : 0, wb = db ? 1f : 0;
 			if (wa + wb <= 0) return;
 			if (da) a.transform.position += normal * (depth * wa / (wa + wb));
 			if (db) b.transform.position -= normal * (depth * wb / (wa + wb));
