@@ -214,6 +214,11 @@ public class LevelTests : GameTest
 		Assert.Equal(GameUtils.WOODBLOCK_SCORE + GameUtils.ICEBLOCK_SCORE, Director.levelCurrentScore);
 		Assert.Equal(1, Count("WoodParticles(Clone)"));
 		Assert.Equal(1, Count("IceParticles(Clone)"));
+		Assert.Equal(2, Count("ScoreLabel"));
+		Player.Wait(1);
+		Assert.Equal(0, Count("WoodParticles(Clone)"));
+		Player.Wait(2);
+		Assert.Equal(0, Count("ScoreLabel"));
 
 		Shoot("Orange", 25);
 		Player.Wait(3);
