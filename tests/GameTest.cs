@@ -16,18 +16,25 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Console.SetOut(log);
-		Engine.Reset();
 		PlayerPrefs.UseFile(null);
-		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Restart();
 		Application.RegisterLogCallback(null);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Debug.isDebugBuild = false;
-		AudioListener.volume = 1;
-		Gree.Authorizer.Logout();
 		Social.Reset();
 		IABAndroid.AnswerForTest(GameUtils.PRODUCT_IDENTIFIERS, IABAndroid.TestAnswer.Unpaid);
 		UnityEngine.Random.seed = 7;
 		Scenes.Register();
+	}
+
+	// What a new start of the program forgets: its objects, the game manager, the sign-in and the
+	// volume. Saved values stay.
+	protected static void Restart()
+	{
+		Engine.Reset();
+		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Gree.Authorizer.Logout();
+		AudioListener.volume = 1;
 	}
 
 	public void Dispose()

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -192,10 +191,8 @@ public class MenuTests : GameTest
 		Assert.Equal(0, Get<UIButtonSound>("Zone_JungleFlicks").volume);
 
 		PlayerPrefs.Save();
-		Engine.Reset();
+		Restart();
 		PlayerPrefs.UseFile(file);
-		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		AudioListener.volume = 1;
 		StartMenu();
 		Assert.False(Get<AudioController>("AudioManager").isAudioOn);
 		Assert.Equal(0, AudioListener.volume);

@@ -1,15 +1,12 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // Gree sign-in and leaderboards, buying the level pack, and the social platform.
 public class ServicesTests : GameTest
 {
-	static void Restart()
+	static void StartAgain()
 	{
-		Engine.Reset();
-		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		Gree.Authorizer.Logout();
+		Restart();
 		Load("Splash");
 		Player.Frames(2);
 	}
@@ -26,7 +23,7 @@ public class ServicesTests : GameTest
 		Assert.True(Gree.Authorizer.IsAuthorized());
 		Assert.Equal(EMenuState.eSTATE_MAIN_MENU, Menu.currentState);
 
-		Restart();
+		StartAgain();
 		Assert.Equal(EMenuState.eSTATE_MAIN_MENU, Menu.currentState);
 		Assert.True(Gree.Authorizer.IsAuthorized());
 	}
@@ -44,7 +41,7 @@ public class ServicesTests : GameTest
 		Assert.Equal(EMenuState.eSTATE_ZONE_SELECTION, Menu.currentState);
 
 		Application.internetReachability = NetworkReachability.NotReachable;
-		Restart();
+		StartAgain();
 		Assert.Equal(EMenuState.eSTATE_MAIN_MENU, Menu.currentState);
 	}
 
