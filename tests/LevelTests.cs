@@ -119,7 +119,10 @@ public class LevelTests : GameTest
 		Assert.Equal(ECameraState.eSTATE_FLIGHT, View.currentState);
 		Assert.Equal(0, Count("PredictionMark(Clone)"));
 
+		float camera = X("Main Camera"), background = X("ParallaxCamera_Background");
 		Player.Wait(0.6f);
+		Assert.True(Mathf.Abs(X("Main Camera") - camera) > 10);
+		Assert.Equal((X("Main Camera") - camera) * 0.1f, X("ParallaxCamera_Background") - background, 2);
 		Assert.Equal(-290, X("Bungee_Green"), 1);
 		Assert.True(Count("TrailMark(Clone)") > 3);
 	}
@@ -169,8 +172,21 @@ public class LevelTests : GameTest
 		StartLevel("1-2");
 		BungeeController green = Shoot("Green", 70);
 		WaitFor(() => green.isInWater, 5);
+		float drag = green.rigidbody.drag;
 		Player.Wait(0.2f);
 		Assert.True(Speed("Bungee_Green").y > 0);
+		WaitFor(() => !green.isInWater, 3);
+		Assert.Equal(drag - 0.15f, green.rigidbody.drag, 3);
+
+		WaitFor(InSelection, 8);
+		BungeeController yellow = Shoot("Yellow", 70);
+		WaitFor(() => yellow.isInWater, 5);
+		Player.Tap(10, 600);
+		Player.Tap(10, 600);
+		WaitFor(() => !yellow.isInWater, 3);
+		float rising = Speed("Bungee_Yellow").y;
+		Player.Wait(0.2f);
+		Assert.True(Speed("Bungee_Yellow").y < rising);
 
 		WaitFor(InSelection, 8);
 		BungeeController orange = Shoot("Orange", 70);

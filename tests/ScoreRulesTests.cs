@@ -63,6 +63,22 @@ public class ScoreRulesTests : GameTest
 	}
 
 	[Fact]
+	public void TheDebugCompletionAddsTheGainAloneToTheGlobalScore()
+	{
+		PlayerPrefs.SetInt("JungleFlicksHighScore", 700);
+		PlayerPrefs.SetInt("GlobalHighScore", 900);
+		Game.zoneID = "JungleFlicks";
+		StartLevel("1-3");
+
+		Director.LevelCompletedDebug();
+
+		int score = PlayerPrefs.GetInt("1-3HighScore");
+		Assert.True(score > 0);
+		Assert.Equal(700 + score, PlayerPrefs.GetInt("JungleFlicksHighScore"));
+		Assert.Equal(900 + score, PlayerPrefs.GetInt("GlobalHighScore"));
+	}
+
+	[Fact]
 	public void ScoresNotBeatenAreKept()
 	{
 		PlayerPrefs.SetInt("2-3HighScore", 99999);

@@ -39,6 +39,11 @@ public class ServicesTests : GameTest
 
 		Player.Click("BtnGreeCancel");
 		Assert.Equal(EMenuState.eSTATE_ZONE_SELECTION, Menu.currentState);
+		Player.Click("BtnBack");
+		Player.Click("BtnInfo");
+		Director.greeManager.SendMessage("ShowLeaderboardGree", GameUtils.LEADERBOARD_GENERAL);
+		Player.Click("BtnGreeCancel");
+		Assert.Equal(EMenuState.eSTATE_INFO, Menu.currentState);
 
 		Application.internetReachability = NetworkReachability.NotReachable;
 		StartAgain();
@@ -109,6 +114,16 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
+	public void ThePurchaseManagerAsksTheStoreAndAnUnpaidPurchaseFails()
+	{
+		StartMenu();
+		Get<PurchaseManager>("Billing").BuyProductAndroid(GameUtils.PRODUCT_IDENTIFIERS);
+		Player.Wait(0.5f);
+		Assert.Equal(GameUtils.PURCHASE_FAILED, Get<UILabel>("AlertText").text);
+		Assert.False(PlayerPrefs.HasKey("Has" + GameUtils.PRODUCT_IDENTIFIERS));
+	}
+
+	[Fact]
 	public void APaidPurchaseUnlocksThePackAndACancelledOneSaysSo()
 	{
 		IABAndroid.AnswerForTest(GameUtils.PRODUCT_IDENTIFIERS, IABAndroid.TestAnswer.Cancelled);
@@ -145,7 +160,7 @@ public class ServicesTests : GameTest
 		Assert.Contains("Successfully reported score", log.ToString());
 		Assert.Contains("Got 1 scores", log.ToString());
 
-		SocialGaming.ReportAchievement("FirstRescue");
+		SocialGaming.ReportAchievement("FirstTarget");
 		SocialGaming.LoadAchievements();
 		Assert.Contains("Got 1 achievements", log.ToString());
 	}

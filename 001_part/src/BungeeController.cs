@@ -404,9 +404,8 @@ public class BungeeController : MonoBehaviour {
 			resumed = true;
 			freezedPosition = false;
 	
-			// Gravity stays off while the bungee is in water; buoyancy from FixedUpdate still
-			// applies.
-			mRigidbody.useGravity = !isInWater;
+			// Gravity comes back on; in water, the lift from FixedUpdate still applies.
+			mRigidbody.useGravity = true;
 			mRigidbody.isKinematic = false;
 			mRigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 			mRigidbody.velocity = previousVelocity;
@@ -660,8 +659,8 @@ public class BungeeController : MonoBehaviour {
 	public void OnExitWater () {
 		isInWater = false;
 		
-		// Drag is raised again when leaving the water.
+		// The water's drag goes when leaving it.
 		if (bungeeColor != EColor.eORANGE)
-			mRigidbody.drag += 0.15f;
+			mRigidbody.drag -= 0.15f;
 	}
 }

@@ -339,10 +339,9 @@ public class CameraController : MonoBehaviour {
                 mTransform.position = mTransform.position.Change(y: positionY);
             }
             // The horizontal shift is measured after the lerp so the parallax cameras move by
-            // exactly what this camera moved. MoveCamera then re-applies it with a zero Y delta,
-            // which also clamps X to the level boundaries.
+            // exactly what this camera moved.
             deltaWorldX = mTransform.position.x - oldPosition.x;
-            MoveCamera(deltaWorldX, 0);
+            MoveParallaxPlanes(deltaWorldX);
             ScaleParallaxPlanes();
         }
 	}

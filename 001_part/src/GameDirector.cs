@@ -952,11 +952,11 @@ public class GameDirector : MonoBehaviour
 			PlayerPrefs.SetInt(Application.loadedLevelName + "HighScore", levelCurrentScore);
 			PlayerPrefs.SetInt("World-" + worldID + "HighScore", worldHighScore + (levelCurrentScore - levelHighScore));
 			PlayerPrefs.SetInt(gameManager.zoneID + "HighScore", zoneHighScore + (levelCurrentScore - levelHighScore));
-			PlayerPrefs.SetInt("GlobalHighScore", globalHighScore + (zoneHighScore + (levelCurrentScore - levelHighScore)));			
+			PlayerPrefs.SetInt("GlobalHighScore", globalHighScore + (levelCurrentScore - levelHighScore));			
 			
 			greeManager.SendMessage("UpdateScoreGree", (worldHighScore + (levelCurrentScore - levelHighScore)) + "|" + GameUtils.LEADERBOARD_WORLD + worldID);
 			greeManager.SendMessage("UpdateScoreGree", (zoneHighScore + (levelCurrentScore - levelHighScore)) + "|" + GameUtils.LEADERBOARD_ZONE + gameManager.zoneID);
-			greeManager.SendMessage("UpdateScoreGree", (globalHighScore + (zoneHighScore + (levelCurrentScore - levelHighScore))) + "|" + GameUtils.LEADERBOARD_GENERAL );
+			greeManager.SendMessage("UpdateScoreGree", (globalHighScore + (levelCurrentScore - levelHighScore)) + "|" + GameUtils.LEADERBOARD_GENERAL );
 			
 			someoneSaved = true;
 			

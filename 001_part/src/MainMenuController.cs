@@ -749,8 +749,7 @@ public class MainMenuController : MonoBehaviour {
 	public virtual void DeactivateGreeLogin() {
 		var state =  previousState;
 		
-		// An info screen returns to the tip screen here, not to info; quit, loading and tip states
-		// have no case and leave the login screen showing.
+		// Quit, loading and tip states have no case and leave the login screen showing.
 		switch(state) {
 			case EMenuState.eSTATE_MAIN_MENU:
 				this.ActivateMainMenu();
@@ -765,7 +764,7 @@ public class MainMenuController : MonoBehaviour {
 				this.ActivateWorldMenu();
 				break;					
 			case EMenuState.eSTATE_INFO:
-				this.ActivateTipMenu();				
+				this.ActivateInfoMenu();				
 				break;					
 			case EMenuState.eSTATE_CREDITS_MENU:
 				this.ActivateCreditsMenu();

@@ -46,7 +46,7 @@ public class PurchaseManager : MonoBehaviour {
     /// </summary>
     /// <param name="productIdentifier">The product identifier.</param>
     public void BuyProductAndroid(string productIdentifier){
-		// Only logs the identifier; no purchase is made and nothing is returned to the caller.
 		Debug.Log ("Comprando producto: " + productIdentifier);
+		IABAndroid.purchaseProduct(productIdentifier);
     }
 }
