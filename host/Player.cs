@@ -103,7 +103,8 @@ public static class Player
 		Engine.Frame();
 	}
 
-	// A button of the interface by its object's name, else an OnGUI button by its text; then a frame.
+	// A button of the interface by its object's name, else an OnGUI button by its text drawn in the
+	// last frame; then a frame.
 	public static void Click(string name)
 	{
 		GameObject button = GameObject.Find(name);
@@ -112,7 +113,8 @@ public static class Player
 			if (button.collider.enabled) button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			else Console.WriteLine(name + " can't be clicked");
 		}
-		else GUI.Click(name);
+		else if (GUI.drawn.Contains("[" + name + "]")) GUI.Click(name);
+		else Console.WriteLine("no button " + name + " on the screen");
 		Engine.Frame();
 	}
 

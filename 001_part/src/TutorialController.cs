@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// Sits on the GameDirector object. Pages through the level's tutorial (StepList), then the in-game
 /// tips, and pages through the help shown from the pause panel.
 /// </summary>
-[AddComponentMenu("BungeesRescue/Logic/Tutorial Controller")]
 [System.Serializable]
 public class TutorialController : MonoBehaviour
 {
