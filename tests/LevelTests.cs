@@ -231,6 +231,7 @@ public class LevelTests : GameTest
 		Assert.Equal(1, Count("WoodParticles(Clone)"));
 		Assert.Equal(1, Count("IceParticles(Clone)"));
 		Assert.Equal(2, Count("ScoreLabel"));
+		Assert.Equal(0, Count("New Game Object"));
 		Player.Wait(1);
 		Assert.Equal(0, Count("WoodParticles(Clone)"));
 		Player.Wait(2);

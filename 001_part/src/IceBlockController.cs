@@ -67,8 +67,8 @@ public class IceBlockController : MonoBehaviour
 		{
 			if (isInWater)
 			{
-				// Pushing with the opposite of gravity each step cancels its pull, leaving the
-				// block floating with the extra water drag.
+				// Gravity is off in the water, so pushing with its opposite lifts the block to the
+				// surface; leaving the water turns gravity on again, so the block floats there.
 				mRigidbody.AddForce(-Physics.gravity, ForceMode.Force);
 			}
 		}

@@ -94,10 +94,10 @@ public class LastShotMarkController : MonoBehaviour
 		}
 		else
 		{
-			if (scale != 1)
+			if (scale != 1 && trailMark)
 			{
-				// trailMark is the field holding the latest mark, so it is null if no mark has
-				// been placed yet.
+				// trailMark is the field holding the latest mark; it is null (or destroyed) until
+				// this flight places one.
 				trailMark.transform.localScale = new Vector3(scale, scale, 1);
 			}
 		}

@@ -107,10 +107,9 @@ public class MathFunctions : MonoBehaviour
 	}
 	
 	
-	public static float EaseIn(float from, float dest, float val, float duration)
+	public static float EaseIn(float from, float dest, ref float val, float duration)
 	{
-	    // The value comes from val before it is advanced, and val is a by-value parameter, so the
-	    // increment below never reaches the caller.
+	    // The value comes from val before it is advanced; the caller gets the advanced val back.
 	    float result = from + (dest-from)*val;
 	    
 	    // The slope grows from 0.5 at val 0 to 1.5 at val 1, which gives the ease-in shape.
@@ -122,7 +121,7 @@ public class MathFunctions : MonoBehaviour
 	    
 	}
 	
-	public static float EaseOut(float from, float dest, float val, float duration)
+	public static float EaseOut(float from, float dest, ref float val, float duration)
 	{
 	    float result = from + (dest-from)*val;
 	    

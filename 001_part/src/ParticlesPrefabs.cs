@@ -42,9 +42,8 @@ public class ParticlesPrefabs : MonoBehaviour
     
     public virtual GameObject Instantiate( EParticlePrefab particleName, Vector3 mTransform, Quaternion rotation )
     {
-		// Creates an empty scene object that is replaced by a prefab reference in every switch
-		// case, so it is left behind in the scene.
-		GameObject go = new GameObject();
+		// Set to the prefab of the asked effect by the switch below.
+		GameObject go = null;
 
 		// Pulls the effect 200 units toward the camera, then keeps depth within 10..50; for
 		// example z 230 gives 30, and z 0 gives 10.
@@ -88,8 +87,8 @@ public class ParticlesPrefabs : MonoBehaviour
 				break;
 		}
 		
-        // An enum value with no case, or an unassigned prefab field, reaches Instantiate as an
-        // empty or null object.
+        // An enum value with no case, or an unassigned prefab field, reaches Instantiate as a
+        // null object.
         return (GameObject)Instantiate(go, mTransform, rotation);
     }
 }
