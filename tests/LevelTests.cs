@@ -326,18 +326,29 @@ public class LevelTests : GameTest
 		Assert.Contains("ReportScore(point) = " + Director.levelCurrentScore + " True", log.ToString());
 	}
 
-	[Fact]
-	public void TheLevelFailsWhenNoBungeeIsLeft()
+	// With skip, the fifth shot rolls on after a double tap while the last flies off to the left.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TheLevelFailsWhenNoBungeeIsLeft(bool skip)
 	{
 		StartLevel("1-2");
 		foreach (string colour in new string[] { "Purple", "Green", "Blue", "Yellow", "Red", "Orange" })
 		{
-			BungeeController bungee = Shoot(colour, -90);
+			if (skip && colour == "Red")
+			{
+				Shoot(colour, 86);
+				Player.DoubleTap(10, 600);
+				WaitFor(InSelection, 3);
+				continue;
+			}
+			BungeeController bungee = Shoot(colour, skip && colour == "Orange" ? 180 : -90);
 			WaitFor(() => bungee.currentState == EBungeeState.eSTATE_CORPSE, 5);
 			if (colour != "Orange") WaitFor(InSelection, 3);
 		}
+		if (skip) Assert.Equal(EBungeeState.eSTATE_FLYING, Get<BungeeController>("Bungee_Red").currentState);
 
-		WaitFor(() => Shown("LevelFailed"), 3);
+		WaitFor(() => Shown("LevelFailed"), skip ? 5 : 3);
 		Assert.False(Shown("LevelCompleted"));
 		Assert.False(PlayerPrefs.HasKey("Level_1-3_Unblocked"));
 	}

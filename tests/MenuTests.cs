@@ -50,6 +50,28 @@ public class MenuTests : GameTest
 		Assert.False(Shown("SliderJungleFlicksBlocked"));
 	}
 
+	// Quitting ends the process, so the host runs apart and the file is read after it has gone.
+	[Fact]
+	public void QuittingKeepsTheSignInAndTheSoundChoice()
+	{
+		string prefs = Path.Combine(Path.GetTempPath(), "quit-prefs-" + Path.GetRandomFileName());
+		System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+		start.ArgumentList.Add(typeof(Program).Assembly.Location);
+		start.ArgumentList.Add("--prefs");
+		start.ArgumentList.Add(prefs);
+		using (System.Diagnostics.Process host = System.Diagnostics.Process.Start(start))
+		{
+			host.StandardOutput.ReadToEndAsync();
+			host.StandardInput.Write("click BtnGreeLogin\nwait 1\nclick BtnSound\nkey Escape\nclick BtnQuitYes\n");
+			host.StandardInput.Flush();
+			Assert.True(host.WaitForExit(30000));
+		}
+		string[] saved = File.ReadAllLines(prefs);
+		File.Delete(prefs);
+		Assert.Contains("LoggedInGree=1", saved);
+		Assert.Contains("isAudioOn=0", saved);
+	}
+
 	[Fact]
 	public void TheWorldMenuOpensOnTheSavedWorldAndHighlightsAndScrollsToTheChosenOne()
 	{

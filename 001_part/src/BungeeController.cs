@@ -265,11 +265,11 @@ public class BungeeController : MonoBehaviour {
 
 	// This method is called when the bungee is been exploding
 	public void HandleDead() {
-		// Only the most recently shot bungee ends the flight and deactivates itself; any other
-		// dead bungee stays in this state, hidden.
+		// The most recently shot bungee ends the flight and deactivates itself; another dead
+		// bungee does so once that one is gone, else it stays in this state, hidden.
 		explodeTimer += Time.deltaTime;
 		
-		if(	(explodeTimer >= explodeDelay) && gameObject == slingshotController.lastBungeeShot ){
+		if(	(explodeTimer >= explodeDelay) && (gameObject == slingshotController.lastBungeeShot || !slingshotController.lastBungeeShot.active) ){
 			gameDirector.EndFlight();
 			currentState = EBungeeState.eSTATE_CORPSE;
 			gameObject.SetActiveRecursively(false);

@@ -334,7 +334,9 @@ public class MainMenuController : MonoBehaviour {
 		//Unload Resources
 		GameUtils.CleanScene();		
 	
-		// Kill ends the process here, so the lines after it never run.
+		// Kill ends the process here, so the lines after it never run, nor the engine's save on
+		// quit: the preferences are saved first.
+		PlayerPrefs.Save();
 		System.Diagnostics.Process.GetCurrentProcess().Kill();
 		Application.runInBackground = (false);
 		Application.Quit();
