@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// Deactivates its object after lifeTime seconds; lifeTime is not reset, so after reactivation the

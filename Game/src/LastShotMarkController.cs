@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 using System.Collections;
 
 [Serializable]
@@ -42,15 +40,9 @@ public class LastShotMarkController : MonoBehaviour
 	/// </summary>
 	public virtual void  BeginFlight ()
 	{
-		GameObject trailMark;
+		foreach (GameObject trailMark in trailMarksList)
 		{
-			IEnumerator trailMark_iterator = UnityRuntimeServices.GetEnumerator(trailMarksList);
-			while (trailMark_iterator.MoveNext())
-			{
-				trailMark = (GameObject) RuntimeServices.Coerce(trailMark_iterator.Current, typeof(GameObject));
-				UnityEngine.Object.Destroy(trailMark);
-				UnityRuntimeServices.Update(trailMark_iterator, trailMark);
-			}
+			UnityEngine.Object.Destroy(trailMark);
 		}
 		// Only empties the list; the marks were already destroyed by the loop above.
 		ClearTrailMarks();

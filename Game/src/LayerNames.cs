@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
-using System.Collections;
 
 [Serializable]
 public class LayerNames : MonoBehaviour
@@ -44,15 +41,9 @@ public class LayerNames : MonoBehaviour
 	public static void  SetLayerRecursively ( GameObject @object , int newLayer  )
 	{
 		@object.layer = newLayer;
-		Transform child;
+		foreach (Transform child in @object.transform)
 		{
-			IEnumerator child_iterator = UnityRuntimeServices.GetEnumerator(@object.transform);
-			while (child_iterator.MoveNext())
-			{
-				child = (Transform) RuntimeServices.Coerce(child_iterator.Current, typeof(Transform));
-				LayerNames.SetLayerRecursively(child.gameObject, newLayer);
-				UnityRuntimeServices.Update(child_iterator, child);
-			}
+			LayerNames.SetLayerRecursively(child.gameObject, newLayer);
 		}
 	}
 	
