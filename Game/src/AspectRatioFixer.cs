@@ -11,12 +11,12 @@ public class AspectRatioFixer : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		float width = (float) Screen.width;
-		float height = (float) Screen.height;
+		float width = Screen.width;
+		float height = Screen.height;
 		float deviceAspectRatio = width / height;
 		// The size shrinks on wider screens. For example, 1.5 / (16/9) gives 0.84375. This
 		// replaces any size set on the camera.
-		float newOrthographicSize = (ORIGINAL_ASPECT_RATIO * 1.0f) / deviceAspectRatio;
+		float newOrthographicSize = ORIGINAL_ASPECT_RATIO / deviceAspectRatio;
 		
 		camera.orthographicSize = newOrthographicSize;
 	}

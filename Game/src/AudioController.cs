@@ -43,15 +43,15 @@ public class AudioController : MonoBehaviour
 		// Init audio sources.
 		if (Application.loadedLevelName.Equals("MainMenu"))
 		{
-        	PlayMusic(soundBank.mainTheme, (ulong)0, true);
-			PlayMusic(soundBank.mainThemeBackground, (ulong)0, true);
+        	PlayMusic(soundBank.mainTheme, 0, true);
+			PlayMusic(soundBank.mainThemeBackground, 0, true);
 		}
 		else
 		{
 			// The delay is in output samples, so at 44100 Hz, 50000 samples start the music about
 			// 1.1 seconds late.
-			PlayMusic(soundBank.mainTheme, (ulong)50000, true);
-			PlayMusic(soundBank.mainThemeBackground, (ulong)50000, true);
+			PlayMusic(soundBank.mainTheme, 50000, true);
+			PlayMusic(soundBank.mainThemeBackground, 50000, true);
 		}
     }
 	

@@ -30,7 +30,7 @@ public class CoinController : MonoBehaviour {
 			
 			this.particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_EXPLODE01_EXPLOSION , this.mTransform.position, Quaternion.identity);
 		
-			this.scorePanelInstance = (GameObject)this.particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_SCORE_PANEL , this.mTransform.position, Quaternion.identity);
+			this.scorePanelInstance = this.particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_SCORE_PANEL , this.mTransform.position, Quaternion.identity);
 			((Score)this.scorePanelInstance.GetComponentInChildren(typeof(Score))).ShowScore(GameUtils.COIN_SCORE);	
 			
 			GameObject emptyGameObject = null;

@@ -695,7 +695,7 @@ public class GameDirector : MonoBehaviour
 	
 	public virtual void LoadNextLevel()
 	{
-		int levelID = (int) int.Parse(this.levelID);
+		int levelID = int.Parse(this.levelID);
 		levelID++;
 		if(levelID <= GameUtils.NUM_LEVELS)
 		{
@@ -710,7 +710,7 @@ public class GameDirector : MonoBehaviour
 	
 	public virtual void LoadNextWorld()
 	{
-		int worldID = (int) int.Parse(this.worldID);
+		int worldID = int.Parse(this.worldID);
 		worldID++;
 		gameManager.worldID = worldID;
 		if(worldID <= GameUtils.NUM_WORLDS)

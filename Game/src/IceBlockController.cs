@@ -82,7 +82,7 @@ public class IceBlockController : MonoBehaviour
 		brokenAudioSource.Play();
 	    particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_ICE, mTransform.position, Quaternion.identity);
 		
-		scorePanelInstance = particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_SCORE_PANEL, mTransform.position, Quaternion.identity) as GameObject;
+		scorePanelInstance = particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_SCORE_PANEL, mTransform.position, Quaternion.identity);
 		((Score)scorePanelInstance.GetComponentInChildren(typeof(Score))).ShowScore(GameUtils.ICEBLOCK_SCORE);
 		
 		// Deactivates the block instead of destroying it; the score panel and the sound object

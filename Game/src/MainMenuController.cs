@@ -168,9 +168,9 @@ public class MainMenuController : MonoBehaviour {
 			var worldSelected = PlayerPrefs.GetInt("HighWorld");
 			
 			if(worldSelected == 0)
-				gameManager.worldID = (1);
+				gameManager.worldID = 1;
 			else
-				gameManager.worldID = (worldSelected);			
+				gameManager.worldID = worldSelected;			
 		}
 		
 		var worldID = gameManager.worldID;
@@ -338,7 +338,7 @@ public class MainMenuController : MonoBehaviour {
 		// quit: the preferences are saved first.
 		PlayerPrefs.Save();
 		System.Diagnostics.Process.GetCurrentProcess().Kill();
-		Application.runInBackground = (false);
+		Application.runInBackground = false;
 		Application.Quit();
     }
 	

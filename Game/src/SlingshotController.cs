@@ -112,7 +112,7 @@ public class SlingshotController : MonoBehaviour
 			lastShotMarkController = (LastShotMarkController) lastShotMark.GetComponent(typeof(LastShotMarkController));
 		}
 		
-		((GameObject)blueLine.gameObject).active = true;
+		blueLine.gameObject.active = true;
 		tArrow.SetActiveRecursively(false);
 		
 		// Marks are built once and hidden until a long-enough drag shows them.

@@ -93,7 +93,7 @@ public class WoodBlockController : MonoBehaviour
 		brokenAudioSource.Play();
 	    particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_WOOD, mTransform.position, Quaternion.identity);
 		
-		scorePanelInstance = particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_SCORE_PANEL, mTransform.position, Quaternion.identity) as GameObject;
+		scorePanelInstance = particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_SCORE_PANEL, mTransform.position, Quaternion.identity);
 		((Score)scorePanelInstance.GetComponentInChildren(typeof(Score))).ShowScore(GameUtils.WOODBLOCK_SCORE);
 		
 		// Deactivate fire particles.
@@ -130,7 +130,7 @@ public class WoodBlockController : MonoBehaviour
 			isBurning = true;
 			
 			// Add a fire particle effect.
-			fireParticlesInstance = particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_FIRE, mTransform.position, Quaternion.identity) as GameObject;
+			fireParticlesInstance = particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_FIRE, mTransform.position, Quaternion.identity);
 			// The fire becomes a child of the block so it moves with it; moving it 10 units down
 			// in z keeps it in front of the block for the camera.
 			fireParticlesInstance.transform.parent = mTransform;
