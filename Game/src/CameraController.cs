@@ -224,8 +224,7 @@ public class CameraController : MonoBehaviour {
 				orthographicSizeDelta = oldOrthographicSize - mCamera.orthographicSize; // Calculate orthographic size delta.
 				
 				// Calculate camera displacement.
-				Vector3 targetLeftCornerWorldPosition = Vector3.zero; // Local target left corner world position.
-				targetLeftCornerWorldPosition = mTransform.position + new Vector3(deltaWorldX, 0, 0);
+				Vector3 targetLeftCornerWorldPosition = mTransform.position + new Vector3(deltaWorldX, 0, 0); // Local target left corner world position.
                 Vector3 cameraLeftCornerWorldPosition = mCamera.ScreenToWorldPoint(new Vector3(0, 0, targetLeftCornerWorldPosition.z)); // Camera left corner (screen) world position.
                 Vector3 cameraCenterWorldPosition = mCamera.ScreenToWorldPoint(new Vector3(0.5f * Screen.width, 0, targetLeftCornerWorldPosition.z)); // Camera center (screen) world position.
                 float cameraLeftCornerWorldHalfWidth = cameraCenterWorldPosition.x - cameraLeftCornerWorldPosition.x; // Camera world half width. 
@@ -284,11 +283,10 @@ public class CameraController : MonoBehaviour {
 			orthographicSizeDelta = oldOrthographicSize - mCamera.orthographicSize; // Calculate orthographic size delta.
 			
 			// Calculate camera displacement.
-			Vector3 targetLeftCornerWorldPosition = Vector3.zero; // Local target left corner world position.
 			// deltaWorldX is not re-polled here. It keeps the value set when the finger lifted, so
 			// the camera coasts at that per-frame speed until a boundary or a new touch changes
 			// it.
-			targetLeftCornerWorldPosition = mTransform.position + new Vector3(deltaWorldX, 0, 0);
+			Vector3 targetLeftCornerWorldPosition = mTransform.position + new Vector3(deltaWorldX, 0, 0); // Local target left corner world position.
             Vector3 cameraLeftCornerWorldPosition = mCamera.ScreenToWorldPoint(new Vector3(0, 0, targetLeftCornerWorldPosition.z)); // Camera left corner (screen) world position.
             Vector3 cameraCenterWorldPosition = mCamera.ScreenToWorldPoint(new Vector3(0.5f * Screen.width, 0, targetLeftCornerWorldPosition.z)); // Camera center (screen) world position.
             float cameraLeftCornerWorldHalfWidth = cameraCenterWorldPosition.x - cameraLeftCornerWorldPosition.x; // Camera world half width. 
@@ -407,8 +405,7 @@ public class CameraController : MonoBehaviour {
 	
 	// Move camera.
 	public virtual void MoveCamera (float deltaX, float deltaY) {
-		Vector3 position = Vector3.zero;
-		position = mTransform.position;
+		Vector3 position = mTransform.position;
 		position.x = position.x + deltaX;
 		// X is clamped to the boundaries before parallax is updated, but the parallax layers
 		// receive the requested delta, not the clamped one.
@@ -654,8 +651,7 @@ public class CameraController : MonoBehaviour {
 				// aftermath timer drives what happens next.
 				SetAutoZoomInState(camPos, 300, 1, string.Empty);
 				
-				GameObject[] bungees = null; // Bungees array.
-				bungees = GameObject.FindGameObjectsWithTag("Bungee");
+				GameObject[] bungees = GameObject.FindGameObjectsWithTag("Bungee"); // Bungees array.
 				
 				// More than three bungees stretches the aftermath to 1.5 s each. Six bungees give
 				// 9 s. Three or fewer use the fixed delay.

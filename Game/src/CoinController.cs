@@ -15,8 +15,7 @@ public class CoinController : MonoBehaviour {
 		gameObject.tag = "Coin";
 		this.mTransform = transform;
 		
-		var gameHudObject = GameObject.Find("GameDirector");
-		this.gameDirector = (GameDirector)gameHudObject.GetComponent(typeof(GameDirector));
+		this.gameDirector = (GameDirector)GameObject.Find("GameDirector").GetComponent(typeof(GameDirector));
 
 		//Get the Instance of the particles prefabs
 		this.particlesPrefabs = ParticlesPrefabs.GetInstance();
@@ -33,12 +32,10 @@ public class CoinController : MonoBehaviour {
 			this.scorePanelInstance = this.particlesPrefabs.Instantiate(EParticlePrefab.ePARTICLE_SCORE_PANEL , this.mTransform.position, Quaternion.identity);
 			((Score)this.scorePanelInstance.GetComponentInChildren(typeof(Score))).ShowScore(GameUtils.COIN_SCORE);	
 			
-			GameObject emptyGameObject = null;
-			AudioSource audioSourceTemp = null;
 			// The sound plays on a new standalone object because this coin is deactivated below,
 			// which would stop its own AudioSource.
-			emptyGameObject = new GameObject("CoinAudioSource");
-			audioSourceTemp = (AudioSource)emptyGameObject.AddComponent(typeof(AudioSource));
+			GameObject emptyGameObject = new GameObject("CoinAudioSource");
+			AudioSource audioSourceTemp = (AudioSource)emptyGameObject.AddComponent(typeof(AudioSource));
 			audioSourceTemp.clip = gameDirector.soundBank.pickupCoinSoundFX;
 			audioSourceTemp.Play();		
 		

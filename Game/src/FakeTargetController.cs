@@ -78,9 +78,7 @@ public class FakeTargetController : MonoBehaviour
 	
 	public virtual void CheckSnapFlyingBungees ()
 	{
-		GameObject[] bungees = null;
-
-		bungees = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] bungees = GameObject.FindGameObjectsWithTag("Bungee");
 		
 		if (bungees.Length > 0)
 		{

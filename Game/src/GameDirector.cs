@@ -365,8 +365,7 @@ public class GameDirector : MonoBehaviour
 	
 	public virtual IEnumerator AddScoreForBungeesLeft()
 	{	
-		GameObject[] gObjects = null;
-		gObjects = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Bungee");
 		
 		if(gObjects.Length > 0)
 		{
@@ -386,8 +385,7 @@ public class GameDirector : MonoBehaviour
 	
 	public virtual IEnumerator AddScoreForBungeesRescued()
 	{	
-		GameObject[] gObjects = null;
-		gObjects = GameObject.FindGameObjectsWithTag("Captive");
+		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Captive");
 		
 		if(gObjects.Length > 0)
 		{
@@ -423,15 +421,13 @@ public class GameDirector : MonoBehaviour
 	
 	public static bool CheckCoinsLeft()
 	{
-		GameObject[] gObjects = null;
-		gObjects = GameObject.FindGameObjectsWithTag("Coin");
-		return (gObjects.Length > 0 ? true : false);
+		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Coin");
+		return gObjects.Length > 0;
 	}
 	
 	public static bool CheckBungeesLeft()
 	{
-		GameObject[] gObjects = null;
-		gObjects = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Bungee");
 		
 		if(gObjects.Length > 0)
 		{
@@ -447,8 +443,7 @@ public class GameDirector : MonoBehaviour
 	
 	public static bool CheckIdleBungeesLeft()
 	{
-		GameObject[] gObjects = null;
-		gObjects = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Bungee");
 		
 		if(gObjects.Length > 0)
 		{
@@ -464,8 +459,7 @@ public class GameDirector : MonoBehaviour
 	
 	public virtual bool CheckTargetsLeft()
 	{
-		GameObject[] gObjects = null;
-		gObjects = GameObject.FindGameObjectsWithTag("Target");
+		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Target");
 		
 		if(gObjects.Length > 0)
 		{
@@ -556,8 +550,7 @@ public class GameDirector : MonoBehaviour
 			GameObject.Destroy(cage);
 		}
 		
-		GameObject[] gObjects = null;
-		gObjects = GameObject.FindGameObjectsWithTag("Captive");
+		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Captive");
 		if(gObjects.Length > 0)
 		{
 			foreach(GameObject target in gObjects)
@@ -814,10 +807,9 @@ public class GameDirector : MonoBehaviour
 	public virtual int GetWorldHighscore(int world)
 	{
 		int worldHighscore = 0;
-		string levelName = string.Empty;
 		for(int i = 1; i <= GameUtils.NUM_LEVELS ; ++i )
 		{
-			levelName = world + "-" + i;
+			string levelName = world + "-" + i;
 			worldHighscore += PlayerPrefs.GetInt(levelName + "HighScore");	
 		}
 		return worldHighscore;
@@ -869,8 +861,7 @@ public class GameDirector : MonoBehaviour
 		{
 			sController = (SlingshotController)launcher.GetComponent(typeof(SlingshotController));
 		}
-		GameObject[] gObjects = null;
-		gObjects = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Bungee");
 		if(gObjects.Length > 0)
 		{
 			foreach(GameObject target in gObjects)
@@ -918,7 +909,6 @@ public class GameDirector : MonoBehaviour
 	//DEBUG METHODS
 	public virtual void LevelCompletedDebug()
 	{
-		int levelID = int.Parse(this.levelID);
 		StartCoroutine(AddScoreForBungeesLeft());
 		StartCoroutine(AddScoreForBungeesRescued());
 		

@@ -55,8 +55,7 @@ public class LastShotMarkController : MonoBehaviour
 	/// </summary>
 	public virtual bool ClearTrailMarks ()
 	{
-		GameObject[] bungees = null;
-		bungees = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] bungees = GameObject.FindGameObjectsWithTag("Bungee");
 		if (bungees.Length > 0)
 		{
 			BungeeController bungeeController;

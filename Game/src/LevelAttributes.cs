@@ -19,21 +19,12 @@ public class LevelAttributes : MonoBehaviour {
 	
 	public virtual void Awake () 
 	{
-		GameObject boundariesContainer = null;
-		
-		GameObject leftBoundary = null;
-		GameObject rigthBoundary = null;
-		GameObject topBoundary = null;
-		GameObject bottomBoundary = null;
-		
-		BoxCollider boundaryCollider = null;
-		
-		boundariesContainer = new GameObject("Level Boundaries");
+		GameObject boundariesContainer = new GameObject("Level Boundaries");
 		boundariesContainer.transform.parent = this.transform;
 		
-		leftBoundary = new GameObject("Left Boundary");
+		GameObject leftBoundary = new GameObject("Left Boundary");
 		leftBoundary.transform.parent = boundariesContainer.transform;
-		boundaryCollider = leftBoundary.AddComponent(typeof(BoxCollider)) as BoxCollider;
+		BoxCollider boundaryCollider = leftBoundary.AddComponent(typeof(BoxCollider)) as BoxCollider;
 		
 		// Side walls are longer than the bounds by one thickness at each end, so they overlap the
 		// corners of the top and bottom walls. For example, height 100 with thickness 10 gives
@@ -45,7 +36,7 @@ public class LevelAttributes : MonoBehaviour {
 		// Walls are triggers, so they detect objects leaving the level without blocking them.
 		boundaryCollider.isTrigger = true;
 		
-		rigthBoundary = new GameObject("Right Boundary");
+		GameObject rigthBoundary = new GameObject("Right Boundary");
 		rigthBoundary.transform.parent = boundariesContainer.transform;
 		boundaryCollider = rigthBoundary.AddComponent(typeof(BoxCollider)) as BoxCollider;
 		
@@ -53,7 +44,7 @@ public class LevelAttributes : MonoBehaviour {
 		boundaryCollider.center = new Vector3(bounds.xMax+(colliderThickness*0.5f),bounds.y+(bounds.height*0.5f),0);
 		boundaryCollider.isTrigger = true;
 		
-		topBoundary = new GameObject("Top Boundary");
+		GameObject topBoundary = new GameObject("Top Boundary");
 		topBoundary.transform.parent = boundariesContainer.transform;
 		boundaryCollider = topBoundary.AddComponent(typeof(BoxCollider)) as BoxCollider;
 		
@@ -61,7 +52,7 @@ public class LevelAttributes : MonoBehaviour {
 		boundaryCollider.center = new Vector3(bounds.x+(bounds.width*0.5f),bounds.yMax+(colliderThickness*0.5f),0);
 		boundaryCollider.isTrigger = true;
 		
-		bottomBoundary = new GameObject("Bottom Boundary");
+		GameObject bottomBoundary = new GameObject("Bottom Boundary");
 		bottomBoundary.transform.parent = boundariesContainer.transform;
 		boundaryCollider = bottomBoundary.AddComponent(typeof(BoxCollider)) as BoxCollider;
 		
@@ -71,9 +62,8 @@ public class LevelAttributes : MonoBehaviour {
 		
 		// The container is shifted back by half a thickness, so the colliders span z from
 		// -thickness to 0.
-		float z = - colliderThickness*0.5f;
 		Vector3 boundariesContainer_position = boundariesContainer.transform.localPosition;
-		boundariesContainer_position.z = z;
+		boundariesContainer_position.z = - colliderThickness*0.5f;
 		boundariesContainer.transform.localPosition = boundariesContainer_position;
 		
         // These store the centers of the side walls, not the bounds edges. For example, xMin 0

@@ -187,10 +187,8 @@ public class MainMenuController : MonoBehaviour {
 	}
 	
 	public virtual void GoBack () {
-		var state =  currentState;
-		
 		// States with no case here, such as loading, tip or login, ignore the back action.
-		switch(state) {
+		switch(currentState) {
 			case EMenuState.eSTATE_MAIN_MENU:
 				this.ActivateQuitAndroid();
 				break;
@@ -349,9 +347,7 @@ public class MainMenuController : MonoBehaviour {
 	}	
 	
 	public virtual void SetCurrentWorld () {
-		var state =  currentWorld;
-		
-		switch(state) {
+		switch(currentWorld) {
 			case EWorld.eWORLD_01:
 				this.SetWorld01();
 				break;		
@@ -437,10 +433,9 @@ public class MainMenuController : MonoBehaviour {
 	
 	public virtual void MoveToCurrentWorld () {
 		var worldID = 0;
-		var state =  currentWorld;
 		
 		//Waypoints index start from 0 so when first world is selected = 0 + 1
-		switch(state) {
+		switch(currentWorld) {
 			case EWorld.eWORLD_01:
 				worldID = 0;
 				break;		
@@ -670,11 +665,9 @@ public class MainMenuController : MonoBehaviour {
 			this.CheckLeaderboardButton();
 			this.CheckTipButton();
 
-			var zoneId = gameManager.zoneID;
-			
 			// Only the JungleFlicks zone turns on the level slider and drag collider; any other
 			// zone shows none.
-			switch(zoneId){
+			switch(gameManager.zoneID){
 				case "JungleFlicks":
 					dragColliderLevels.SetActiveRecursively(true);
 					sliderJungleFlicks.SetActiveRecursively(true);
@@ -749,10 +742,8 @@ public class MainMenuController : MonoBehaviour {
 	}			
 	
 	public virtual void DeactivateGreeLogin() {
-		var state =  previousState;
-		
 		// Quit, loading and tip states have no case and leave the login screen showing.
-		switch(state) {
+		switch(previousState) {
 			case EMenuState.eSTATE_MAIN_MENU:
 				this.ActivateMainMenu();
 				break;

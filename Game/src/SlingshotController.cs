@@ -177,8 +177,8 @@ public class SlingshotController : MonoBehaviour
 	/// </summary>
 	public virtual void  HandleDrag ()
 	{
-		Vector3 slingshotVector = default(Vector3);
-		float slingshotAngle = default(float);
+		Vector3 slingshotVector;
+		float slingshotAngle;
 		
 		lastKnownScreenPosition = inputManager.GetScreenPosition();
 		lastKnownWorldPosition = inputManager.GetWorldPosition();
@@ -379,14 +379,12 @@ public class SlingshotController : MonoBehaviour
 		stepDistance = 0;
 		
 		parabolaPrediction = new GameObject[stepsCount];
-		tk2dSprite parabolaSprite = null;
-		
 		for(int i = 0; i < parabolaPrediction.Length; i++)
 		{
 			Vector3 markPosition = mTransform.position;
 			markPosition.z = markPosition.z + 10;
 			parabolaPrediction[i] = (GameObject) UnityEngine.Object.Instantiate(predictionMarkPrefab, markPosition, Quaternion.identity);
-			parabolaSprite = (tk2dSprite)parabolaPrediction[i].GetComponent(typeof(tk2dSprite));
+			tk2dSprite parabolaSprite = (tk2dSprite)parabolaPrediction[i].GetComponent(typeof(tk2dSprite));
 			// Marks shrink along the arc: mark 0 is 0.08 * 11 = 0.88, the last is 0.08 * 1 = 0.08.
 			parabolaSprite.scale = 0.08f * (stepsCount - i) * Vector3.one;
 		}
@@ -432,9 +430,9 @@ public class SlingshotController : MonoBehaviour
 	/// </summary>
 	public virtual void  DrawParabolaPrediction (float length, Vector3 direction)
 	{
-		float posX = default(float);
-		float posY = default(float);
-		int i = default(int);
+		float posX;
+		float posY;
+		int i;
 		
 		float transformX = loadedBungeeController.transform.position.x;
 		float transformY = loadedBungeeController.transform.position.y;
@@ -485,8 +483,7 @@ public class SlingshotController : MonoBehaviour
 	/// </summary>
 	public virtual void  SetBungeesTags ( bool active )
 	{
-		GameObject[] bungees = null;
-		bungees = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] bungees = GameObject.FindGameObjectsWithTag("Bungee");
 		if (bungees.Length > 0)
 		{
 			BungeeController bungeeController;

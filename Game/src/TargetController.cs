@@ -84,8 +84,7 @@ public class TargetController : MonoBehaviour
 
 	public virtual void CheckSnapFlyingBungees()
 	{		
-		GameObject[] gameObjects = null;
-		gameObjects = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] gameObjects = GameObject.FindGameObjectsWithTag("Bungee");
 		if (gameObjects.Length > 0) 
 		{
 			
@@ -144,10 +143,7 @@ public class TargetController : MonoBehaviour
 		}
 		
 		
-		Vector3 snapMagneticPosition = transform.position;
-		snapMagneticPosition.z = snapMagneticPosition.z-5;
-		GameObject snapMagneticEffect = null; 
-		snapMagneticEffect = snappedBungeeController.ShowSnapMagneticEffect();
+		GameObject snapMagneticEffect = snappedBungeeController.ShowSnapMagneticEffect();
 		if (snapMagneticEffect)
 			snapMagneticEffect.transform.parent = transform;
 		
@@ -179,8 +175,7 @@ public class TargetController : MonoBehaviour
 	public void DeactivateSwitchs()
 	{
 		
-        GameObject[] p = null;
-		p = GameObject.FindGameObjectsWithTag ("Switch");
+        GameObject[] p = GameObject.FindGameObjectsWithTag ("Switch");
 		if (p.Length > 0) 
 		{
 			foreach (GameObject switchBlock in p)
@@ -201,8 +196,7 @@ public class TargetController : MonoBehaviour
 	public void DeactivateLocks()
 	{
 		
-        GameObject[] p = null;
-		p = GameObject.FindGameObjectsWithTag ("Lock");
+        GameObject[] p = GameObject.FindGameObjectsWithTag ("Lock");
 		if (p.Length > 0) 
 		{
 			foreach (GameObject portAnimationController in p)
