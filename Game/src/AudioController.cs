@@ -29,8 +29,8 @@ public class AudioController : MonoBehaviour
 		{
 			// Any stored value other than 1 counts as off; with no key stored, the inspector value
 			// of isAudioOn is kept.
-			int aux = PlayerPrefs.GetInt("isAudioOn");
-			if (aux == 1)
+			int audioOn = PlayerPrefs.GetInt("isAudioOn");
+			if (audioOn == 1)
 			{
 				TurnOn();
 			}

@@ -364,8 +364,8 @@ public class CameraController : MonoBehaviour {
 		Vector3 aheadTargetPos = target.transform.position;
 		aheadTargetPos.z = mTransform.position.z;
 		Vector3 targetVelocity; // Target's velocity.
-		Rigidbody cachedRigidbody = (Rigidbody)target.GetComponent(typeof(Rigidbody));
-		targetVelocity = cachedRigidbody.velocity;
+		Rigidbody targetRigidbody = (Rigidbody)target.GetComponent(typeof(Rigidbody));
+		targetVelocity = targetRigidbody.velocity;
 		
 		// Calculate ahead of target position based on maxium dist camera can be ahead of target.
 		Vector3 offset = targetVelocity * leadTimeFraction; // Position at which target would be predicted based on lead time.

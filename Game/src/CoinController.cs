@@ -34,10 +34,10 @@ public class CoinController : MonoBehaviour {
 			
 			// The sound plays on a new standalone object because this coin is deactivated below,
 			// which would stop its own AudioSource.
-			GameObject emptyGameObject = new GameObject("CoinAudioSource");
-			AudioSource audioSourceTemp = (AudioSource)emptyGameObject.AddComponent(typeof(AudioSource));
-			audioSourceTemp.clip = gameDirector.soundBank.pickupCoinSoundFX;
-			audioSourceTemp.Play();		
+			GameObject pickupSoundGameObject = new GameObject("CoinAudioSource");
+			AudioSource pickupAudioSource = (AudioSource)pickupSoundGameObject.AddComponent(typeof(AudioSource));
+			pickupAudioSource.clip = gameDirector.soundBank.pickupCoinSoundFX;
+			pickupAudioSource.Play();		
 		
 			// Deactivating stops further triggers, so each coin scores only once.
 			gameObject.active = false;

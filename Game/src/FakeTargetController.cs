@@ -82,17 +82,17 @@ public class FakeTargetController : MonoBehaviour
 		
 		if (bungees.Length > 0)
 		{
-			BungeeController bungee;
-			foreach (GameObject _bungee in bungees)
+			BungeeController bungeeController;
+			foreach (GameObject bungee in bungees)
 			{
-				bungee = (BungeeController) _bungee.GetComponent(typeof(BungeeController));
+				bungeeController = (BungeeController) bungee.GetComponent(typeof(BungeeController));
 				
-				if (bungee.currentState == EBungeeState.eSTATE_FLYING)
+				if (bungeeController.currentState == EBungeeState.eSTATE_FLYING)
 				{
 					// The snapping and snapped flags limit each target to one creature. Distance
 					// is measured in X and Y only.
-					if (MathFunctions.WithinDistanceXY (mTransform.position, bungee.transform.position, magneticRadius) && !snapping && !snapped)
-						SnapBungee(_bungee);
+					if (MathFunctions.WithinDistanceXY (mTransform.position, bungeeController.transform.position, magneticRadius) && !snapping && !snapped)
+						SnapBungee(bungee);
 				}
 			}
 		}

@@ -146,15 +146,15 @@ public class GameDirector : MonoBehaviour
 		if(menuControllerGameObject != null)
 			mainController = (MainMenuController)menuControllerGameObject.GetComponent(typeof(MainMenuController));
 		
-		GameObject gameObject = GameObject.Find("Launcher");
-		if(gameObject != null)
-			slingshotController = (SlingshotController)gameObject.GetComponent(typeof(SlingshotController));
+		GameObject sceneObject = GameObject.Find("Launcher");
+		if(sceneObject != null)
+			slingshotController = (SlingshotController)sceneObject.GetComponent(typeof(SlingshotController));
 		
-		gameObject = GameObject.Find("AudioManager");	
-		if(gameObject != null)
+		sceneObject = GameObject.Find("AudioManager");	
+		if(sceneObject != null)
 		{
-			audioController = (AudioController)gameObject.GetComponent(typeof(AudioController));
-			soundBank = (SoundBank)gameObject.GetComponent(typeof(SoundBank));
+			audioController = (AudioController)sceneObject.GetComponent(typeof(AudioController));
+			soundBank = (SoundBank)sceneObject.GetComponent(typeof(SoundBank));
 		}
 	}
 	
@@ -365,13 +365,13 @@ public class GameDirector : MonoBehaviour
 	
 	public virtual IEnumerator AddScoreForBungeesLeft()
 	{	
-		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] bungees = GameObject.FindGameObjectsWithTag("Bungee");
 		
-		if(gObjects.Length > 0)
+		if(bungees.Length > 0)
 		{
-			foreach(GameObject target in gObjects)
+			foreach(GameObject bungee in bungees)
 			{
-				BungeeController bungeeController = (BungeeController)target.GetComponent(typeof(BungeeController)); 
+				BungeeController bungeeController = (BungeeController)bungee.GetComponent(typeof(BungeeController)); 
 				if(bungeeController.enabled && (bungeeController.currentState == EBungeeState.eSTATE_IDLE || bungeeController.currentState == EBungeeState.eSTATE_LOADED))
 				{
 					AddScore(GameUtils.BUNGEE_LEFT_SCORE);
@@ -385,13 +385,13 @@ public class GameDirector : MonoBehaviour
 	
 	public virtual IEnumerator AddScoreForBungeesRescued()
 	{	
-		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Captive");
+		GameObject[] captives = GameObject.FindGameObjectsWithTag("Captive");
 		
-		if(gObjects.Length > 0)
+		if(captives.Length > 0)
 		{
-			foreach(GameObject target in gObjects)
+			foreach(GameObject captive in captives)
 			{
-				CaptiveController captiveController = (CaptiveController)target.GetComponent(typeof(CaptiveController)); 
+				CaptiveController captiveController = (CaptiveController)captive.GetComponent(typeof(CaptiveController)); 
 				if(captiveController)
 				{
 					AddScore(GameUtils.CAPTIVE_RESCUED_SCORE);
@@ -421,19 +421,19 @@ public class GameDirector : MonoBehaviour
 	
 	public static bool CheckCoinsLeft()
 	{
-		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Coin");
-		return gObjects.Length > 0;
+		GameObject[] coins = GameObject.FindGameObjectsWithTag("Coin");
+		return coins.Length > 0;
 	}
 	
 	public static bool CheckBungeesLeft()
 	{
-		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] bungees = GameObject.FindGameObjectsWithTag("Bungee");
 		
-		if(gObjects.Length > 0)
+		if(bungees.Length > 0)
 		{
-			foreach(GameObject target in gObjects)
+			foreach(GameObject bungee in bungees)
 			{
-				BungeeController bungeeController = (BungeeController)target.GetComponent(typeof(BungeeController)); 
+				BungeeController bungeeController = (BungeeController)bungee.GetComponent(typeof(BungeeController)); 
 				if(bungeeController.currentState != EBungeeState.eSTATE_DEAD)
 					return true;
 			}
@@ -443,13 +443,13 @@ public class GameDirector : MonoBehaviour
 	
 	public static bool CheckIdleBungeesLeft()
 	{
-		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Bungee");
+		GameObject[] bungees = GameObject.FindGameObjectsWithTag("Bungee");
 		
-		if(gObjects.Length > 0)
+		if(bungees.Length > 0)
 		{
-			foreach(GameObject target in gObjects)
+			foreach(GameObject bungee in bungees)
 			{
-				BungeeController bungeeController = (BungeeController)target.GetComponent(typeof(BungeeController)); 
+				BungeeController bungeeController = (BungeeController)bungee.GetComponent(typeof(BungeeController)); 
 				if(bungeeController.currentState == EBungeeState.eSTATE_IDLE)
 					return true;
 			}
@@ -459,11 +459,11 @@ public class GameDirector : MonoBehaviour
 	
 	public virtual bool CheckTargetsLeft()
 	{
-		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Target");
+		GameObject[] targets = GameObject.FindGameObjectsWithTag("Target");
 		
-		if(gObjects.Length > 0)
+		if(targets.Length > 0)
 		{
-			foreach(GameObject target in gObjects)
+			foreach(GameObject target in targets)
 			{
 				TargetController targetController = (TargetController)target.GetComponent(typeof(TargetController)); 
 				if(targetController && !targetController.snapped)
@@ -550,12 +550,12 @@ public class GameDirector : MonoBehaviour
 			GameObject.Destroy(cage);
 		}
 		
-		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Captive");
-		if(gObjects.Length > 0)
+		GameObject[] captives = GameObject.FindGameObjectsWithTag("Captive");
+		if(captives.Length > 0)
 		{
-			foreach(GameObject target in gObjects)
+			foreach(GameObject captive in captives)
 			{
-				CaptiveController captiveController = (CaptiveController)target.GetComponent(typeof(CaptiveController));
+				CaptiveController captiveController = (CaptiveController)captive.GetComponent(typeof(CaptiveController));
 				if(captiveController)
 				{
 					captiveController.PlayAnim();
@@ -671,11 +671,11 @@ public class GameDirector : MonoBehaviour
 		GameUtils.LoadLevel(true);
 	}
 	
-	public virtual void PrepareLoadLevel(GameObject levelName)
+	public virtual void PrepareLoadLevel(GameObject levelButton)
 	{
 		if(mainController.currentState != EMenuState.eSTATE_GREE_LOGIN)
 		{
-			gameManager.levelToLoad = levelName.name;
+			gameManager.levelToLoad = levelButton.name;
 			GameUtils.LoadLevel(true);
 		}
 	}
@@ -861,17 +861,17 @@ public class GameDirector : MonoBehaviour
 		{
 			sController = (SlingshotController)launcher.GetComponent(typeof(SlingshotController));
 		}
-		GameObject[] gObjects = GameObject.FindGameObjectsWithTag("Bungee");
-		if(gObjects.Length > 0)
+		GameObject[] bungees = GameObject.FindGameObjectsWithTag("Bungee");
+		if(bungees.Length > 0)
 		{
-			foreach(GameObject target in gObjects)
+			foreach(GameObject bungee in bungees)
 			{					
-				if(target == sController.lastBungeeShot)
+				if(bungee == sController.lastBungeeShot)
 				{
-					BungeeController bungeeController = (BungeeController)target.GetComponent(typeof(BungeeController)); 
+					BungeeController bungeeController = (BungeeController)bungee.GetComponent(typeof(BungeeController)); 
 					if(bungeeController.currentState == EBungeeState.eSTATE_FLYING)
 					{	
-						target.SendMessage("OnTap",SendMessageOptions.RequireReceiver);
+						bungee.SendMessage("OnTap",SendMessageOptions.RequireReceiver);
 					}
 				}
 			}

@@ -62,9 +62,9 @@ public class LevelAttributes : MonoBehaviour {
 		
 		// The container is shifted back by half a thickness, so the colliders span z from
 		// -thickness to 0.
-		Vector3 boundariesContainer_position = boundariesContainer.transform.localPosition;
-		boundariesContainer_position.z = - colliderThickness*0.5f;
-		boundariesContainer.transform.localPosition = boundariesContainer_position;
+		Vector3 containerPosition = boundariesContainer.transform.localPosition;
+		containerPosition.z = - colliderThickness*0.5f;
+		boundariesContainer.transform.localPosition = containerPosition;
 		
         // These store the centers of the side walls, not the bounds edges. For example, xMin 0
         // with thickness 10 gives -5.

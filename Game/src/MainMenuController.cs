@@ -218,9 +218,9 @@ public class MainMenuController : MonoBehaviour {
 	public virtual void GoWorld (GameObject caller) {
 		// The zone is the text after the first underscore in the caller's name, e.g.
 		// "Zone_JungleFlicks" gives "JungleFlicks"; a name without an underscore throws.
-		var temp = caller.name.Split("_"[0]);
+		var nameParts = caller.name.Split('_');
 	
-		gameManager.zoneID = temp[1];		
+		gameManager.zoneID = nameParts[1];		
 	
 		this.ActivateWorldMenu();
 	}

@@ -40,15 +40,15 @@ public class ParticlesPrefabs : MonoBehaviour
         return instance;
     }
     
-    public virtual GameObject Instantiate( EParticlePrefab particleName, Vector3 mTransform, Quaternion rotation )
+    public virtual GameObject Instantiate( EParticlePrefab particleName, Vector3 position, Quaternion rotation )
     {
 		// Set to the prefab of the asked effect by the switch below.
 		GameObject go = null;
 
 		// Pulls the effect 200 units toward the camera, then keeps depth within 10..50; for
 		// example z 230 gives 30, and z 0 gives 10.
-		mTransform.z -= 200;
-		mTransform.z = Mathf.Clamp(mTransform.z, 10, 50);
+		position.z -= 200;
+		position.z = Mathf.Clamp(position.z, 10, 50);
 		
 		switch (particleName)
 		{
@@ -89,6 +89,6 @@ public class ParticlesPrefabs : MonoBehaviour
 		
         // An enum value with no case, or an unassigned prefab field, reaches Instantiate as a
         // null object.
-        return (GameObject)Instantiate(go, mTransform, rotation);
+        return (GameObject)Instantiate(go, position, rotation);
     }
 }

@@ -84,11 +84,11 @@ public class TargetController : MonoBehaviour
 
 	public virtual void CheckSnapFlyingBungees()
 	{		
-		GameObject[] gameObjects = GameObject.FindGameObjectsWithTag("Bungee");
-		if (gameObjects.Length > 0) 
+		GameObject[] bungees = GameObject.FindGameObjectsWithTag("Bungee");
+		if (bungees.Length > 0) 
 		{
 			
-			foreach (GameObject bungee in gameObjects)
+			foreach (GameObject bungee in bungees)
 			{
 				BungeeController bungeeController = (BungeeController)bungee.GetComponent(typeof(BungeeController));
 				if( bungeeController.currentState == EBungeeState.eSTATE_FLYING)
@@ -175,10 +175,10 @@ public class TargetController : MonoBehaviour
 	public void DeactivateSwitchs()
 	{
 		
-        GameObject[] p = GameObject.FindGameObjectsWithTag ("Switch");
-		if (p.Length > 0) 
+        GameObject[] switches = GameObject.FindGameObjectsWithTag ("Switch");
+		if (switches.Length > 0) 
 		{
-			foreach (GameObject switchBlock in p)
+			foreach (GameObject switchBlock in switches)
 			{
 				SwitchBlockController switchBlockController = (SwitchBlockController)switchBlock.GetComponent(typeof(SwitchBlockController));
 				if (switchBlockController)
@@ -196,12 +196,12 @@ public class TargetController : MonoBehaviour
 	public void DeactivateLocks()
 	{
 		
-        GameObject[] p = GameObject.FindGameObjectsWithTag ("Lock");
-		if (p.Length > 0) 
+        GameObject[] locks = GameObject.FindGameObjectsWithTag ("Lock");
+		if (locks.Length > 0) 
 		{
-			foreach (GameObject portAnimationController in p)
+			foreach (GameObject lockObject in locks)
 			{
-				LockController lockController = (LockController)portAnimationController.GetComponent(typeof(LockController));
+				LockController lockController = (LockController)lockObject.GetComponent(typeof(LockController));
 				if (lockController)
 				{
 					// A lock breaks only if it points at this target and shares its colour.
