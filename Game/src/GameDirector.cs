@@ -416,7 +416,7 @@ public class GameDirector : MonoBehaviour
 	
 	public virtual void AddCaptives()
 	{
-		levelCurrentCaptives = Mathf.Clamp(levelCurrentCaptives+4, 0, GameUtils.MAX_CAPTIVES);
+		levelCurrentCaptives = Mathf.Clamp(levelCurrentCaptives+GameUtils.MAX_CAPTIVES, 0, GameUtils.MAX_CAPTIVES);
 	}
 	
 	public static bool CheckCoinsLeft()

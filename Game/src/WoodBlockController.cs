@@ -134,7 +134,7 @@ public class WoodBlockController : MonoBehaviour
 			// The fire becomes a child of the block so it moves with it; moving it 10 units down
 			// in z keeps it in front of the block for the camera.
 			fireParticlesInstance.transform.parent = mTransform;
-			fireParticlesInstance.transform.position = new Vector3(fireParticlesInstance.transform.position.x, fireParticlesInstance.transform.position.y, fireParticlesInstance.transform.position.z - 10.0f);
+			fireParticlesInstance.transform.position = new Vector3(fireParticlesInstance.transform.position.x, fireParticlesInstance.transform.position.y, fireParticlesInstance.transform.position.z + GameUtils.PARTICLES_OFFSET_Z);
 		}
 	}
 	
